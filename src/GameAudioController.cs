@@ -70,9 +70,9 @@ public class GameAudioController : MonoBehaviour {
 	
 	/// <summary>
 	/// Declared but not read in this class; timeSinceLastCoinIncrease is stamped by PlayCoin, and
-	/// any reset based on it happens in code that reads that field.
+	/// AudioManager.PlaySoundWithIncreasingPitch reads both to reset the coin pitch.
 	/// </summary>
-	private const float TIME_BEFORE_COIN_RESET = 0.8f;
+	public const float TIME_BEFORE_COIN_RESET = 0.8f;
 	/// <summary>
 	/// Air time in seconds at or above which a landing plays a skid clip instead of a plain one.
 	/// </summary>
@@ -259,6 +259,7 @@ public class GameAudioController : MonoBehaviour {
 	
 	public static void PlayMenuForward()
 	{
+		if (Instance != null && Instance.MenuForward != null) AudioManager.Manager.PlaySound(Instance.MenuForward);
 	}
 	
 	public static void PlayUIUnlock()
@@ -288,6 +289,7 @@ public class GameAudioController : MonoBehaviour {
 	
 	public static void PlayMenuBack()
 	{
+		if (Instance != null && Instance.MenuBack != null) AudioManager.Manager.PlaySound(Instance.MenuBack);
 	}
 	
 	public static void PlayShopUpgrade()
