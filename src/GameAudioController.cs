@@ -302,18 +302,14 @@ public class GameAudioController : MonoBehaviour {
 		if (Instance != null && Instance.FacebookOpen != null) AudioManager.Manager.PlaySound(Instance.FacebookOpen);
 	}
 	
-	/// <summary>
-	/// PlayCountdown plays the CountdownGo clip and PlayCountdownGo plays the Countdown clip;
-	/// callers depend on this pairing as written.
-	/// </summary>
 	public static void PlayCountdown()
 	{
-		AudioManager.Manager.PlaySound(Instance.CountdownGo);
+		AudioManager.Manager.PlaySound(Instance.Countdown);
 	}
 	
 	public static void PlayCountdownGo()
 	{
-		AudioManager.Manager.PlaySound(Instance.Countdown);
+		AudioManager.Manager.PlaySound(Instance.CountdownGo);
 	}
 	
 	public static void PlayMaleDeath()
@@ -516,8 +512,7 @@ public class GameAudioController : MonoBehaviour {
 
 	/// <summary>
 	/// Called repeatedly with the rider's state. Each branch acts only when the ride state changes,
-	/// starting the new loop and stopping the others. Only MEGA_RAMP, GRINDING and FLYING start a
-	/// loop here; NORMAL, MEGA_HILL and INAIR only stop loops.
+	/// starting the new loop and stopping the others.
 	/// </summary>
 	public static void PlayRiding(bool onGround, PlayerState state)
 	{
@@ -555,6 +550,7 @@ public class GameAudioController : MonoBehaviour {
 				if (Instance.m_CurrentRideState != RideState.MEGA_HILL)
 				{
 					Instance.m_CurrentRideState = RideState.MEGA_HILL;
+					AudioManager.Manager.PlaySoundLooping(Instance.RidePower);
 					AudioManager.Manager.StopSound(Instance.RideFreewheel);
 					AudioManager.Manager.StopSound(Instance.RideNormal);
 					AudioManager.Manager.StopSound(Instance.Flying);
@@ -583,6 +579,7 @@ public class GameAudioController : MonoBehaviour {
 				if (Instance.m_CurrentRideState != RideState.NORMAL)
 				{
 					Instance.m_CurrentRideState = RideState.NORMAL;
+					AudioManager.Manager.PlaySoundLooping(Instance.RideNormal);
 					AudioManager.Manager.StopSound(Instance.RideFreewheel);
 					AudioManager.Manager.StopSound(Instance.RidePower);
 					AudioManager.Manager.StopSound(Instance.Flying);
@@ -611,6 +608,7 @@ public class GameAudioController : MonoBehaviour {
 			if (Instance.m_CurrentRideState != RideState.INAIR)
 			{
 				Instance.m_CurrentRideState = RideState.INAIR;
+				AudioManager.Manager.PlaySoundLooping(Instance.RideFreewheel);
 				AudioManager.Manager.StopSound(Instance.RideNormal);
 				AudioManager.Manager.StopSound(Instance.RidePower);
 				AudioManager.Manager.StopSound(Instance.Flying);

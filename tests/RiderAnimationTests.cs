@@ -179,6 +179,15 @@ public class RiderAnimationTests : SceneTest
 	}
 
 	[Fact]
+	public void StumbleSetsTheStateOfItsSide()
+	{
+		m_Animation.Stumble(true);
+		Assert.Equal(PlayerAnimation.AnimationState.STUMBLE_LEFT, State);
+		m_Animation.Stumble(false);
+		Assert.Equal(PlayerAnimation.AnimationState.STUMBLE_RIGHT, State);
+	}
+
+	[Fact]
 	public void DeathAnimationGoesByObstacleType()
 	{
 		m_Animation.PlayDeathAnim(AGObstacleDefinition.AnimationType.SWIM);

@@ -137,6 +137,27 @@ public class SoundHubTests : SceneTest
 	}
 
 	[Fact]
+	public void EachRideStateLoopsItsOwnSound()
+	{
+		GameData.PlayerCurrentCell = new TrackCell { NextCell = new TrackCell() };
+		GameAudioController.PlayRiding(true, PlayerState.Running);
+		Assert.Equal(new[] { Audio.RideNormal }, Playing());
+		GameAudioController.PlayRiding(true, PlayerState.OnHill);
+		Assert.Equal(new[] { Audio.RidePower }, Playing());
+		GameAudioController.PlayRiding(false, PlayerState.Running);
+		Assert.Equal(new[] { Audio.RideFreewheel }, Playing());
+	}
+
+	[Fact]
+	public void CountdownClipsPlayUnderTheirOwnNames()
+	{
+		GameAudioController.PlayCountdown();
+		GameAudioController.PlayCountdownGo();
+
+		Assert.Equal(new[] { "Countdown", "CountdownGo" }, Played());
+	}
+
+	[Fact]
 	public void ResetSoundsStopsEveryLoopAndTheNextRideStartsAgain()
 	{
 		GameAudioController.PlayRiding(false, PlayerState.Flying);
