@@ -82,6 +82,9 @@ public class MenuMain2 : IMenu
 		origWhatsNewButtonPos = WhatsNewButton.gameObject.transform.localPosition;
 		origResourcePackButtonPos = ResourcePackButton.gameObject.transform.localPosition;
 		origShopPos = ShopObject.transform.localPosition;
+		RightOffset = Vector3.right * Screen.width;
+		UpOffset = Vector3.up * Screen.height;
+		DownOffset = Vector3.down * Screen.height;
 		// The origins must be captured before this reset moves the buttons, or later shows and
 		// hides would use the already-offset positions as home.
 		ResetTransformsForAnimation();
@@ -309,7 +312,7 @@ public class MenuMain2 : IMenu
 			LoadingText.gameObject.SetActive(false);
 			StartCameraTransition();
 			StartCoroutine(AnimatedShow());
-			if (AVUnityAdsManager.Instance.VideoAvailable("mainMenuGem"))
+			if (AVUnityAdsManager.Instance.VideoAvailable("mainMenuGem") && PlayerData.CanShowGemVideo())
 			{
 				FreeStuff.gameObject.SetActive(true);
 			}
@@ -349,8 +352,6 @@ public class MenuMain2 : IMenu
 		LoadingText.gameObject.SetActive(false);
 		StartCameraTransition();
 		StartCoroutine(AnimatedShow());
-		// Unlike the repeat-show path in Show, the gem button here also requires
-		// PlayerData.CanShowGemVideo().
 		if (AVUnityAdsManager.Instance.VideoAvailable("mainMenuGem") && PlayerData.CanShowGemVideo())
 		{
 			FreeStuff.gameObject.SetActive(true);

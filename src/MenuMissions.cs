@@ -76,6 +76,7 @@ public class MenuMissions : IMenu
 	void Start () 
 	{
 		CoroutineQueue = new Queue<IEnumerator>();
+		YOffscreenOffset = Screen.height;
 
 		initialBackPosition = BackObject.transform.localPosition;
 		initialMissionPosition = MissionsObject.transform.localPosition;

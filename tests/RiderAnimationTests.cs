@@ -16,7 +16,6 @@ public class RiderAnimationTests : SceneTest
 
 	public RiderAnimationTests()
 	{
-		GameScene.Build();
 		m_Rider = Holding("Rider", RiderClips);
 		m_Board = Holding("Board", RiderClips);
 		m_Glider = Holding("Glider", "Open", "Fly", "Close");

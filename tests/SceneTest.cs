@@ -7,11 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test is a new start of the game: an empty scene at time zero, a save file of its own, and what the game
-/// reports gathered in Log.
+/// Each test is a new start of the game: the example's scene at time zero, a save file of its own, and what the
+/// game reports gathered in Log.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+	protected readonly GameScene Scene;
 	protected readonly StringWriter Log = new StringWriter();
 	private readonly TextWriter m_Console = Console.Out;
 	private readonly string m_Prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
@@ -27,6 +28,7 @@ public abstract class SceneTest : IDisposable
 		MenuMain.ShownMenuBefore = false;
 		AudioManager.MusicMuted = false;
 		Console.SetOut(Log);
+		Scene = GameScene.Build();
 	}
 
 	public void Dispose()
@@ -41,6 +43,15 @@ public abstract class SceneTest : IDisposable
 		{
 			UnityPlayer.RunFrame(1f / 30f);
 		}
+	}
+
+	/// <summary>
+	/// A tap on the button, then a frame.
+	/// </summary>
+	protected static void Tap(tk2dUIItem button)
+	{
+		button.SimulateClick();
+		UnityPlayer.RunFrame(1f / 30f);
 	}
 
 	/// <summary>

@@ -5,16 +5,9 @@ using Xunit;
 
 public class SoundHubTests : SceneTest
 {
-	private readonly GameScene m_Scene;
-
-	public SoundHubTests()
-	{
-		m_Scene = GameScene.Build();
-	}
-
 	private GameAudioController Audio
 	{
-		get { return m_Scene.Audio; }
+		get { return Scene.Audio; }
 	}
 
 	/// <summary>
@@ -97,7 +90,7 @@ public class SoundHubTests : SceneTest
 	[Fact]
 	public void MusicPlaysOnTheCameraSource()
 	{
-		AudioSource music = m_Scene.Camera.audio;
+		AudioSource music = Scene.Camera.audio;
 		GameAudioController.PlayMainMusic();
 		GameAudioController.PlayMainMusic();
 		Assert.Equal(new[] { "MainMusic, looping" }, Reported("Sound: Main Camera plays "));
@@ -176,15 +169,15 @@ public class SoundHubTests : SceneTest
 		GameAudioController.PlayGameOverTimer();
 		AudioSource timer = Audio.gameObject.GetComponent<AudioSource>();
 		bool mutedDuringVideo = false;
-		m_Scene.Ads.OnVideoWatched += placement => mutedDuringVideo = m_Scene.Camera.audio.mute && timer.mute;
+		Scene.Ads.OnVideoWatched += placement => mutedDuringVideo = Scene.Camera.audio.mute && timer.mute;
 
-		m_Scene.Ads.ShowVideo("test");
+		Scene.Ads.ShowVideo("test");
 		Assert.True(mutedDuringVideo);
-		Assert.False(m_Scene.Camera.audio.mute);
+		Assert.False(Scene.Camera.audio.mute);
 		Assert.False(timer.mute);
 
 		GameAudioController.PauseMusic();
-		m_Scene.Ads.ShowVideo("test");
-		Assert.True(m_Scene.Camera.audio.mute);
+		Scene.Ads.ShowVideo("test");
+		Assert.True(Scene.Camera.audio.mute);
 	}
 }

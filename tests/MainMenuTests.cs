@@ -1,0 +1,148 @@
+using UnityEngine;
+using Xunit;
+
+public class MainMenuTests : SceneTest
+{
+	private MenuMain2 Menu
+	{
+		get { return Scene.MainMenu; }
+	}
+
+	/// <summary>
+	/// The first show: the loading bar runs out and the buttons slide in.
+	/// </summary>
+	private void Start()
+	{
+		UnityPlayer.RunFrame(1f / 30f);
+		Wait(6.5f);
+	}
+
+	[Fact]
+	public void FirstShowLoadsThenSlidesTheButtonsInWithTheRiderInTheScene()
+	{
+		PlayerData.CharacterSelected = 4;
+		PlayerData.BikeSelected = 2;
+		UnityPlayer.RunFrame(1f / 30f);
+		Assert.True(Menu.Preloader.activeSelf);
+		Assert.Equal(0.5f + 0.5f * (1f / 30f) / 6f, Menu.LoadingBar.ClipRect.width, 4);
+		Assert.Equal(new Vector3(-440f, 860f + Screen.height, 0f), Menu.SettingsObject.transform.localPosition);
+		Assert.Equal("Characters/Skate Characters/Bomber Girl(Clone)", Scene.Runner.transform.GetChild(0).gameObject.name);
+		Assert.Equal("Skateboards/CatBoard(Clone)", Scene.Runner.transform.GetChild(1).gameObject.name);
+		Assert.Equal(4, GameData.CharacterUsedOnRun);
+		Assert.Equal(2, GameData.BikeUsedOnRun);
+
+		Wait(3f);
+		Assert.Equal(0.75f, Menu.LoadingBar.ClipRect.width, 1);
+		Wait(3f);
+		Assert.False(Menu.Preloader.activeSelf);
+		Assert.Equal(new Vector3(0f, 2f, -6f), Scene.Camera.transform.position);
+		Assert.True(Menu.FreeStuff.gameObject.activeSelf);
+		Wait(0.5f);
+		Assert.Equal(new Vector3(-440f, 860f, 0f), Menu.SettingsObject.transform.localPosition);
+		Assert.Equal(new Vector3(0f, -500f, 0f), Menu.TapToPlayObject.transform.localPosition);
+	}
+
+	[Fact]
+	public void EachButtonOpensItsScreenAfterTheSlideAndBackReturns()
+	{
+		Start();
+		tk2dUIItem[] buttons = { Menu.Settings, Menu.Daily, Menu.Friends, Menu.Characters, Menu.Shop, Menu.WhatsNewButton };
+		IMenu[] screens = { Scene.Menus.SettingsMenu, Scene.Menus.MissionsMenu, Scene.Menus.FriendsMenu, Scene.Menus.CharacterSelectMenu, Scene.Menus.ShopMenu, Scene.Menus.MonthlyPopup };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			Tap(buttons[i]);
+			Assert.Same(Menu, Scene.Menus.TopMenu);
+			Wait(1f);
+			Assert.Same(screens[i], Scene.Menus.TopMenu);
+			Assert.False(Menu.IsPanelShowing());
+
+			UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
+			Wait(0.5f);
+			Assert.Same(Menu, Scene.Menus.TopMenu);
+			Assert.True(Menu.IsPanelShowing());
+			Assert.False(Menu.Preloader.activeSelf);
+		}
+		Assert.Equal(6, Reported("Sound: Audio plays MenuForward").Count);
+		Assert.Equal(0, Scene.Menus.ShopTab);
+		Assert.Equal("MainMenu", Scene.Menus.ShopOpenedFrom);
+	}
+
+	[Fact]
+	public void ATapWhileTheButtonsSlideDoesNothing()
+	{
+		Start();
+		Tap(Menu.Settings);
+		Tap(Menu.Friends);
+		Wait(1f);
+		Assert.Same(Scene.Menus.SettingsMenu, Scene.Menus.TopMenu);
+
+		UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
+		Assert.Same(Menu, Scene.Menus.TopMenu);
+	}
+
+	[Fact]
+	public void TapToPlayStartsTheGameWithTheBongoAndSlidesOut()
+	{
+		Start();
+		Tap(Menu.TapToPlay);
+		Assert.Equal(GameState.Playing, GameData.GameState);
+		Assert.Equal(new[] { "MenuBongoTry" }, Reported("Sound: Audio plays "));
+
+		Wait(0.5f);
+		Assert.Equal(new Vector3(0f, -500f - Screen.height, 0f), Menu.TapToPlayObject.transform.localPosition);
+		Assert.Equal(new Vector3(440f + Screen.width, 300f, 0f), Menu.FreeButtonObject.transform.localPosition);
+	}
+
+	[Fact]
+	public void AWatchedGemVideoAddsASavedGemAndShowsTheRewardUnlessADialogIsOpen()
+	{
+		Start();
+		Tap(Menu.FreeStuff);
+		Assert.Equal(1, GameData.GemsToSpend);
+		Assert.Equal(1, PlayerData.Gems);
+		Assert.True(AVMsgBox.IsShowingDialog());
+		Assert.Equal("You earned 1 Gem(s)!", Scene.Dialog.Text.text);
+		Tap(Scene.Dialog.OkButton);
+		Assert.False(AVMsgBox.IsShowingDialog());
+
+		AVMsgBox.Show("Other", "Another dialog", AVMsgBoxType.OK, delegate(AVMsgBoxResponse response) { });
+		Tap(Menu.FreeStuff);
+		Assert.Equal(2, PlayerData.Gems);
+		Assert.Equal("Another dialog", Scene.Dialog.Text.text);
+	}
+
+	[Fact]
+	public void TheFreeGemButtonNeedsAVideoAndTheDailyLimitOnEveryShow()
+	{
+		Scene.Ads.VideosReady = false;
+		Start();
+		Assert.False(Menu.FreeStuff.gameObject.activeSelf);
+
+		Scene.Ads.VideosReady = true;
+		for (int i = 0; i < 5; i++)
+		{
+			PlayerData.GemVideoWatched();
+		}
+		Tap(Menu.Settings);
+		Wait(0.5f);
+		UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
+		Assert.False(Menu.FreeStuff.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MysteryCardsPlaysItsVideoThenOpensTheScreen()
+	{
+		Start();
+		Tap(Menu.MysteryCards);
+		Assert.Equal(new[] { "video mysteryCard shown", "video mysteryCard dismissed" }, Reported("Ads: "));
+		Assert.Same(Scene.Menus.MysteryCardMenu, Scene.Menus.TopMenu);
+	}
+
+	[Fact]
+	public void TheBackKeyOnTheMainMenuMakesTheAndroidExitCall()
+	{
+		Start();
+		UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
+		Assert.Equal(new[] { "com.jalrevan.jalnonix.AcLines.viewExit()" }, Reported("Android: "));
+	}
+}
