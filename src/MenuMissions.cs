@@ -112,8 +112,8 @@ public class MenuMissions : IMenu
 		StartCoroutine(AnimatedShow());
 
 		// The bar width is XP_BAR_MAX_FILL times the fraction of the rank done. For example, 2 of
-		// 6 stars gives a width of 3. The z value reuses y from the current scale.
-		XPBarFill.scale = new Vector3(XP_BAR_MAX_FILL * ((float)Mission.StarsInRank / (float)Mission.Ranks[Mission.CurrentRank].StarsInLevel), XPBarFill.scale.y, XPBarFill.scale.y);
+		// 6 stars gives a width of 3.
+		XPBarFill.scale = new Vector3(XP_BAR_MAX_FILL * ((float)Mission.StarsInRank / (float)Mission.Ranks[Mission.CurrentRank].StarsInLevel), XPBarFill.scale.y, XPBarFill.scale.z);
 	}
 
 	private void UpdateCoinGem()
@@ -370,7 +370,7 @@ public class MenuMissions : IMenu
 			if(GameData.GameState == GameState.Playing)
 				yield break;
 			
-			XPBarFill.scale = Vector3.Lerp(startScale, new Vector3(scaleTo, XPBarFill.scale.y, XPBarFill.scale.y), t * (1f/timeToWait));
+			XPBarFill.scale = Vector3.Lerp(startScale, new Vector3(scaleTo, XPBarFill.scale.y, XPBarFill.scale.z), t * (1f/timeToWait));
 			yield return new WaitForEndOfFrame();
 		}
 		
