@@ -8,15 +8,6 @@ public class MainMenuTests : SceneTest
 		get { return Scene.MainMenu; }
 	}
 
-	/// <summary>
-	/// The first show: the loading bar runs out and the buttons slide in.
-	/// </summary>
-	private void Start()
-	{
-		UnityPlayer.RunFrame(1f / 30f);
-		Wait(6.5f);
-	}
-
 	[Fact]
 	public void FirstShowLoadsThenSlidesTheButtonsInWithTheRiderInTheScene()
 	{
@@ -45,7 +36,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void EachButtonOpensItsScreenAfterTheSlideAndBackReturns()
 	{
-		Start();
+		StartGame();
 		tk2dUIItem[] buttons = { Menu.Settings, Menu.Daily, Menu.Friends, Menu.Characters, Menu.Shop, Menu.WhatsNewButton };
 		IMenu[] screens = { Scene.Menus.SettingsMenu, Scene.Menus.MissionsMenu, Scene.Menus.FriendsMenu, Scene.Menus.CharacterSelectMenu, Scene.Menus.ShopMenu, Scene.Menus.MonthlyPopup };
 		for (int i = 0; i < buttons.Length; i++)
@@ -70,7 +61,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void ATapWhileTheButtonsSlideDoesNothing()
 	{
-		Start();
+		StartGame();
 		Tap(Menu.Settings);
 		Tap(Menu.Friends);
 		Wait(1f);
@@ -83,7 +74,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void TapToPlayStartsTheGameWithTheBongoAndSlidesOut()
 	{
-		Start();
+		StartGame();
 		Tap(Menu.TapToPlay);
 		Assert.Equal(GameState.Playing, GameData.GameState);
 		Assert.Equal(new[] { "MenuBongoTry" }, Reported("Sound: Audio plays "));
@@ -96,7 +87,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void AWatchedGemVideoAddsASavedGemAndShowsTheRewardUnlessADialogIsOpen()
 	{
-		Start();
+		StartGame();
 		Tap(Menu.FreeStuff);
 		Assert.Equal(1, GameData.GemsToSpend);
 		Assert.Equal(1, PlayerData.Gems);
@@ -115,7 +106,7 @@ public class MainMenuTests : SceneTest
 	public void TheFreeGemButtonNeedsAVideoAndTheDailyLimitOnEveryShow()
 	{
 		Scene.Ads.VideosReady = false;
-		Start();
+		StartGame();
 		Assert.False(Menu.FreeStuff.gameObject.activeSelf);
 
 		Scene.Ads.VideosReady = true;
@@ -132,7 +123,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void MysteryCardsPlaysItsVideoThenOpensTheScreen()
 	{
-		Start();
+		StartGame();
 		Tap(Menu.MysteryCards);
 		Assert.Equal(new[] { "video mysteryCard shown", "video mysteryCard dismissed" }, Reported("Ads: "));
 		Assert.Same(Scene.Menus.MysteryCardMenu, Scene.Menus.TopMenu);
@@ -141,7 +132,7 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void TheBackKeyOnTheMainMenuMakesTheAndroidExitCall()
 	{
-		Start();
+		StartGame();
 		UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
 		Assert.Equal(new[] { "com.jalrevan.jalnonix.AcLines.viewExit()" }, Reported("Android: "));
 	}

@@ -13,8 +13,7 @@ public class MissionsTests : SceneTest
 	/// </summary>
 	private void OpenMissions()
 	{
-		UnityPlayer.RunFrame(1f / 30f);
-		Wait(6.5f);
+		StartGame();
 		Tap(Scene.MainMenu.Daily);
 		Wait(1f);
 	}
@@ -30,8 +29,7 @@ public class MissionsTests : SceneTest
 		GameData.CoinsToSpend = 500;
 		GameData.GemsToSpend = 7;
 		Mission.StarsInRank = 2;
-		UnityPlayer.RunFrame(1f / 30f);
-		Wait(6.5f);
+		StartGame();
 		Tap(Scene.MainMenu.Daily);
 		while (Scene.Menus.TopMenu != Missions)
 		{

@@ -46,6 +46,15 @@ public abstract class SceneTest : IDisposable
 	}
 
 	/// <summary>
+	/// The first frame, then the main menu's loading bar runs out and its buttons slide in.
+	/// </summary>
+	protected static void StartGame()
+	{
+		UnityPlayer.RunFrame(1f / 30f);
+		Wait(6.5f);
+	}
+
+	/// <summary>
 	/// A tap on the button, then a frame.
 	/// </summary>
 	protected static void Tap(tk2dUIItem button)
