@@ -21,8 +21,8 @@ public class csGranRun : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Replaces the character and board in the scene with the catalogue's selected ones. The run's own call
-	/// (inGame) is not among these files; the board comes only with withBoard.
+	/// Replaces the character and board in the scene with the catalogue's selected ones. The flags are the
+	/// run's and the menu's; the run is not among these files, and the menu's call is the only one made.
 	/// </summary>
 	public void CreateCharacter(bool inGame, bool withBoard)
 	{
@@ -35,7 +35,7 @@ public class csGranRun : MonoBehaviour
 			Destroy(m_Board);
 		}
 		m_Character = Place(BMXCharaceBikeManager.Instance.GetCharacter(PlayerData.CharacterSelected, PlayerData.CharacterCostumeSelected));
-		m_Board = withBoard ? Place(BMXCharaceBikeManager.Instance.GetBike(PlayerData.BikeSelected, GameData.CurrentBikeCostume)) : null;
+		m_Board = Place(BMXCharaceBikeManager.Instance.GetBike(PlayerData.BikeSelected, GameData.CurrentBikeCostume));
 	}
 
 	/// <summary>

@@ -85,7 +85,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			GameObject go = obj as GameObject;
+			GameObject go = (GameObject)obj;
 			go.transform.parent = null;
 			go.RemoveFromScene();
 		}

@@ -54,6 +54,7 @@ public class MainMenuTests : SceneTest
 			Assert.False(Menu.Preloader.activeSelf);
 		}
 		Assert.Equal(6, Reported("Sound: Audio plays MenuForward").Count);
+		Assert.Equal(2, Scene.Runner.transform.childCount);
 		Assert.Equal(0, Scene.Menus.ShopTab);
 		Assert.Equal("MainMenu", Scene.Menus.ShopOpenedFrom);
 	}
