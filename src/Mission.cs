@@ -79,8 +79,8 @@ public class Mission
 	}
 
 	/// <summary>
-	/// Moves each slot whose mission is finished on to the next unused mission, and counts the finished
-	/// mission's stars into the rank. A slot stays where it is when no unused mission is left.
+	/// Counts each finished mission's stars into the rank and moves its slot on to the next unused mission;
+	/// when no unused mission is left, the finished mission starts over in its slot.
 	/// </summary>
 	public static void UpdateCurrentMissionSet()
 	{
@@ -122,14 +122,24 @@ public class Mission
 		}
 	}
 
+	/// <summary>
+	/// The slot's mission after this one: an unfinished mission stays; a finished one counts its stars once and
+	/// gives way to the next unused mission, or, when none is left, starts over (progress 0, not skipped).
+	/// </summary>
 	private static int NextMission(int current)
 	{
 		int next = Math.Max(CurrentMissionA, Math.Max(CurrentMissionB, CurrentMissionC)) + 1;
-		if (OneStarMissions[current].Progress < OneStarMissions[current].Goal || next >= OneStarMissions.Length)
+		if (OneStarMissions[current].Progress < OneStarMissions[current].Goal)
 		{
 			return current;
 		}
 		AddStars(OneStarMissions[current].Stars);
+		if (next >= OneStarMissions.Length)
+		{
+			OneStarMissions[current].Progress = 0;
+			OneStarMissions[current].Skip = false;
+			return current;
+		}
 		return next;
 	}
 

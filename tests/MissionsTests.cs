@@ -214,19 +214,33 @@ public class MissionsTests : SceneTest
 	}
 
 	[Fact]
-	public void TheLastRankKeepsItsStarsAndASlotStaysWhenNoMissionIsLeft()
+	public void TheLastRankKeepsEveryStar()
 	{
 		Mission.CurrentRank = Mission.Ranks.Length - 1;
 		Mission.StarsInRank = 7;
 		Finish(0);
 		Mission.UpdateCurrentMissionSet();
 		Assert.Equal(new[] { Mission.Ranks.Length - 1, 8 }, new[] { Mission.CurrentRank, Mission.StarsInRank });
+	}
 
-		Mission.CurrentMissionB = Mission.OneStarMissions.Length - 1;
-		Finish(Mission.CurrentMissionA);
-		Mission.UpdateCurrentMissionSet();
-		Assert.Equal(3, Mission.CurrentMissionA);
-		Assert.Equal(8, Mission.StarsInRank);
+	[Fact]
+	public void ASkipWhenNoMissionIsLeftCountsItsStarsAndTheMissionStartsOver()
+	{
+		GameData.CoinsToSpend = 100000;
+		Mission.CurrentMissionA = 9;
+		Mission.CurrentMissionB = 10;
+		Mission.CurrentMissionC = 11;
+		OpenMissions();
+		Tap(Missions.MissionTabs[0].SkipMissionButton);
+		Tap(Scene.Dialog.YesButton);
+		Wait(3f);
+		Assert.Equal("2", Missions.CurrentLevel.text);
+		Assert.Equal("0/100", Missions.MissionTabs[0].Progress.text);
+		Assert.False(Mission.OneStarMissions[9].Skip);
+
+		UnityPlayer.Clear();
+		Mission.Load();
+		Assert.Equal(new[] { 1, 0, 1, 9 }, new[] { Mission.CurrentRank, Mission.StarsInRank, Mission.CurrentMultiplier, Mission.CurrentMissionA });
 	}
 
 	[Fact]
