@@ -96,7 +96,11 @@ public class GameScene
 		MainMenu = Screen("Main menu").AddComponent<MenuMain2>();
 		GameObject panel = MainMenu.Panel = MainMenu.transform.GetChild(0).gameObject;
 		Menus.MainMenu = MainMenu;
-		MainMenu.wobbleTween = Child(panel, "Logo", 0f, 600f).AddComponent<TweenScale>();
+		tk2dUIItem logo = Button(panel, "Logo", 0f, 600f);
+		logo.sendMessageTarget = MainMenu.gameObject;
+		logo.SendMessageOnClickMethodName = "OnLogoClick";
+		MainMenu.wobbleTween = logo.gameObject.AddComponent<TweenScale>();
+		MainMenu.wobbleTween.from = new Vector3(1.2f, 1.2f, 1.2f);
 		MainMenu.wobbleTween.enabled = false;
 		MainMenu.PaintSplat = Child(panel, "Paint splat", 0f, -500f).AddComponent<tk2dSprite>();
 		MainMenu.PaintSplatObject = MainMenu.PaintSplat.gameObject;

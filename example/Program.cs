@@ -86,6 +86,11 @@ public static class Program
 		{
 			Console.WriteLine("  XP bar scale: " + scene.Missions.XPBarFill.scale);
 		}
+		Transform logo = scene.MainMenu.wobbleTween.transform;
+		if (logo.gameObject.activeInHierarchy && logo.localScale.x != 1f)
+		{
+			Console.WriteLine("  Logo scale: " + logo.localScale);
+		}
 		List<string> rider = new List<string>();
 		for (int i = 0; i < scene.Runner.transform.childCount; i++)
 		{

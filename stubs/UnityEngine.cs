@@ -177,6 +177,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// Calls the method of that name, private ones included, on each script of this object that has it.
+		/// </summary>
+		public void SendMessage(string methodName)
+		{
+			foreach (MonoBehaviour behaviour in Behaviours(false))
+			{
+				behaviour.Send(methodName);
+			}
+		}
+
 		private void Attach(Component component)
 		{
 			component.gameObject = this;
@@ -333,7 +344,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Calls the Unity message of that name (Awake, Start, Update) where the script declares one.
+		/// Calls the Unity message of that name (Awake, Start, Update, or one sent) where the script declares one.
 		/// </summary>
 		internal void Send(string message)
 		{

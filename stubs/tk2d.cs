@@ -6,15 +6,22 @@ using UnityEngine;
 public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnClick;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = "";
 
 	/// <summary>
-	/// The host's tap on the button: raises OnClick as a touch on it would.
+	/// The host's tap on the button: raises OnClick as a touch on it would, then sends the named message to
+	/// the target's scripts.
 	/// </summary>
 	public void SimulateClick()
 	{
 		if (OnClick != null)
 		{
 			OnClick();
+		}
+		if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
+		{
+			sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
 		}
 	}
 }

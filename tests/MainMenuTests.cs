@@ -131,6 +131,16 @@ public class MainMenuTests : SceneTest
 	}
 
 	[Fact]
+	public void TappingTheLogoWobblesIt()
+	{
+		StartGame();
+		Tap(Menu.wobbleTween.gameObject.GetComponent<tk2dUIItem>());
+		Assert.InRange(Menu.wobbleTween.transform.localScale.x, 1.1f, 1.2f);
+		Wait(1f);
+		Assert.Equal(Vector3.one, Menu.wobbleTween.transform.localScale);
+	}
+
+	[Fact]
 	public void TheBackKeyOnTheMainMenuMakesTheAndroidExitCall()
 	{
 		StartGame();
