@@ -91,6 +91,11 @@ public static class Program
 		{
 			Console.WriteLine("  Logo scale: " + logo.localScale);
 		}
+		TweenAlpha tapToPlay = scene.MainMenu.TapToPlayObject.GetComponent<TweenAlpha>();
+		if (tapToPlay != null && tapToPlay.gameObject.activeInHierarchy && tapToPlay.value != 1f)
+		{
+			Console.WriteLine("  Tap to Play alpha: " + tapToPlay.value.ToString("0.##", CultureInfo.InvariantCulture));
+		}
 		List<string> rider = new List<string>();
 		for (int i = 0; i < scene.Runner.transform.childCount; i++)
 		{

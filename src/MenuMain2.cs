@@ -391,6 +391,7 @@ public class MenuMain2 : IMenu
 	private IEnumerator AnimatedShow()
 	{
 		ResetTransformsForAnimation();
+		TweenAlpha.Begin(TapToPlayObject, 0.4f, 1f);
 		AVUtility.TweenPositionEaseInOut(SettingsObject, 0.4f, origSettingePos);
 		AVUtility.TweenPositionEaseInOut(TapToPlayObject, 0.4f, origTapToPlayPos);
 		AVUtility.TweenPositionEaseInOut(PaintSplatObject, 0.4f, origPaintSplatPos);
@@ -455,8 +456,10 @@ public class MenuMain2 : IMenu
 	}
 	public override void OnBackButtonPressed()
 	{
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.jalrevan.jalnonix.AcLines");
-		androidJavaClass.CallStatic("viewExit", new object[0]);
+		using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.jalrevan.jalnonix.AcLines"))
+		{
+			androidJavaClass.CallStatic("viewExit", new object[0]);
+		}
 	}
 	private void ExitDialogResponse(AVMsgBoxResponse response)
 	{

@@ -219,8 +219,9 @@ public class PlayerAnimation
             currentPlayerState == PlayerState.BoostHelicopterStart)
         {
             // Any non-grinding state clears the flag, so the next grind begins with the start
-            // clip.
+            // clip, and stops the sparks.
             startedGrind = false;
+            GrindSparks.Stop();
             switch (m_playerAnimationState)
             {
                 case PlayerAnimation.AnimationState.FLYING:
@@ -309,6 +310,7 @@ public class PlayerAnimation
         else if (currentPlayerState == PlayerState.Flying)
         {
             startedGrind = false;
+            GrindSparks.Stop();
             switch (m_playerAnimationState)
             {
                 case PlayerAnimation.AnimationState.FLYING:
@@ -327,6 +329,7 @@ public class PlayerAnimation
         else if (currentPlayerState == PlayerState.DeathRocket)
         {
             startedGrind = false;
+            GrindSparks.Stop();
             switch (m_playerAnimationState)
             {
                 case PlayerAnimation.AnimationState.RIDE_DEATH_ROCKET:

@@ -763,9 +763,10 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// The device bridge: there is no Java here, so a call is reported and does nothing more.
+	/// The device bridge: there is no Java here, so a call and the release of the class are reported and do nothing
+	/// more.
 	/// </summary>
-	public sealed class AndroidJavaClass
+	public sealed class AndroidJavaClass : IDisposable
 	{
 		private readonly string m_ClassName;
 
@@ -777,6 +778,11 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Debug.Log("Android: " + m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")");
+		}
+
+		public void Dispose()
+		{
+			Debug.Log("Android: " + m_ClassName + " released");
 		}
 	}
 

@@ -48,10 +48,11 @@ public class MainMenuTests : SceneTest
 			Assert.False(Menu.IsPanelShowing());
 
 			UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
-			Wait(0.5f);
+			Wait(1f);
 			Assert.Same(Menu, Scene.Menus.TopMenu);
 			Assert.True(Menu.IsPanelShowing());
 			Assert.False(Menu.Preloader.activeSelf);
+			Assert.Equal(1f, Menu.TapToPlayObject.GetComponent<TweenAlpha>().value);
 		}
 		Assert.Equal(6, Reported("Sound: Audio plays MenuForward").Count);
 		Assert.Equal(2, Scene.Runner.transform.childCount);
@@ -145,6 +146,6 @@ public class MainMenuTests : SceneTest
 	{
 		StartGame();
 		UnityPlayer.RunFrame(1f / 30f, KeyCode.Escape);
-		Assert.Equal(new[] { "com.jalrevan.jalnonix.AcLines.viewExit()" }, Reported("Android: "));
+		Assert.Equal(new[] { "com.jalrevan.jalnonix.AcLines.viewExit()", "com.jalrevan.jalnonix.AcLines released" }, Reported("Android: "));
 	}
 }

@@ -110,6 +110,10 @@ public class RiderAnimationTests : SceneTest
 		m_Animation.CheckRightAnimationPlaying(false, PlayerState.Grinding);
 		Assert.Equal("Grind", Clip(m_Rider));
 		Assert.False(m_Sparks.isPlaying);
+
+		m_Animation.CheckRightAnimationPlaying(true, PlayerState.Grinding);
+		m_Animation.CheckRightAnimationPlaying(true, PlayerState.Running);
+		Assert.False(m_Sparks.isPlaying);
 	}
 
 	[Fact]
