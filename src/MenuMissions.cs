@@ -255,7 +255,7 @@ public class MenuMissions : IMenu
 		}
 	}
 
-	public void SkipMission(Mission missionToSkip, int abc)
+	public void SkipMission(Mission missionToSkip, int tabIndex)
 	{
 		// Completed missions cannot be skipped, and a second dialog is never stacked on an open
 		// one.
@@ -269,7 +269,7 @@ public class MenuMissions : IMenu
 				{
 					if(GameData.CoinsToSpend >= (2500 * missionToSkip.Stars))
 					{
-						SkipMissionAfterPopup(missionToSkip, abc);
+						SkipMissionAfterPopup(missionToSkip, tabIndex);
 					}
 					else 
 					{
@@ -288,7 +288,7 @@ public class MenuMissions : IMenu
 	/// <summary>
 	/// Completes a mission skip after the confirmation popup.
 	/// </summary>
-	public void SkipMissionAfterPopup(Mission missionToSkip, int abc)
+	public void SkipMissionAfterPopup(Mission missionToSkip, int tabIndex)
 	{
 		// The balance is checked again here because it may have changed while the confirmation
 		// popup was open. Nothing is changed unless the spend succeeds.
@@ -317,8 +317,8 @@ public class MenuMissions : IMenu
 			}
 			#endregion
 
-			if (abc == 0) UpdateMissionTabA();
-			else if (abc == 1) UpdateMissionTabB();
+			if (tabIndex == 0) UpdateMissionTabA();
+			else if (tabIndex == 1) UpdateMissionTabB();
 			else UpdateMissionTabC();
 			
 			PlayerData.SaveAll();

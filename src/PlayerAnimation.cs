@@ -485,25 +485,25 @@ public class PlayerAnimation
     {
         // JUMP1, JUMP2 and JUMP3 currently resolve to the same clip, so the random pick only
         // matters if those getters change.
-        string animationBane = JUMP1;
+        string animationName = JUMP1;
 
         if (!doubleJump)
         {
             // Range(0, 3) returns 0, 1 or 2, one value per jump variant.
             int i = Random.Range(0, 3);
             if (i == 0)
-                animationBane = JUMP1;
+                animationName = JUMP1;
             else if (i == 1)
-                animationBane = JUMP2;
+                animationName = JUMP2;
             else
-                animationBane = JUMP3;
+                animationName = JUMP3;
         }
         else
         {
-            animationBane = DOUBLE_JUMP;
+            animationName = DOUBLE_JUMP;
         }
 
-        PlayPlayerAnimation(animationBane, true);
+        PlayPlayerAnimation(animationName, true);
         m_playerAnimationState = PlayerAnimation.AnimationState.JUMPING;
     }
 
