@@ -99,13 +99,13 @@ public class MenuMain2 : IMenu
 	/// </summary>
 	private void VideoShown(string watched)
 	{
-		if (watched == "mainMenuGem" || watched == "mainMenuGem")
+		if (watched == "mainMenuGem")
 		{
 			if (!AVMsgBox.IsShowingDialog())
 			{
 				// The reward dialog is skipped if another dialog is open, but the gem is granted
 				// regardless.
-				AVMsgBox.Show("Reward ", "You earned " + 1 + " Gem(s)!", AVMsgBoxType.OK, delegate(AVMsgBoxResponse response)
+				AVMsgBox.Show("Reward ", "You earned 1 Gem(s)!", AVMsgBoxType.OK, delegate(AVMsgBoxResponse response)
 				{
 				});
 			}
@@ -115,7 +115,7 @@ public class MenuMain2 : IMenu
 			GameData.GemsToSpend++;
 			PlayerData.Gems = GameData.GemsToSpend;
 		}
-		else if (watched == "mysteryCard" || watched == "mysteryCard")
+		else if (watched == "mysteryCard")
 		{
 			NMenuManager.Manager.DisplayMenuMysteryCard();
 		}
@@ -126,11 +126,11 @@ public class MenuMain2 : IMenu
 	/// </summary>
 	private void SetPreloaderSize()
 	{
-		float num = 1.6666666f;
-		float num2 = (float)Screen.height / (float)Screen.width;
-		if (num2 > 1.67f)
+		float baseRatio = 1.6666666f;
+		float screenRatio = (float)Screen.height / Screen.width;
+		if (screenRatio > 1.67f)
 		{
-			Preloader.transform.localScale = Preloader.transform.localScale * Mathf.Max(num / num2, num2 / num);
+			Preloader.transform.localScale = Preloader.transform.localScale * Mathf.Max(baseRatio / screenRatio, screenRatio / baseRatio);
 		}
 	}
 	/// <summary>
@@ -142,10 +142,10 @@ public class MenuMain2 : IMenu
 	{
 		if (PaintSplat != null)
 		{
-			float num = 1.6666666f;
-			float num2 = (float)Screen.height / (float)Screen.width;
+			float baseRatio = 1.6666666f;
+			float screenRatio = (float)Screen.height / Screen.width;
 			Vector3 scale = PaintSplat.scale;
-			scale.x = PaintSplat.scale.x * (num / num2);
+			scale.x = PaintSplat.scale.x * (baseRatio / screenRatio);
 			PaintSplat.scale = scale;
 		}
 	}
@@ -432,7 +432,6 @@ public class MenuMain2 : IMenu
 		yield return new WaitForSeconds(0.4f);
 		finishAction();
 		m_Animating = false;
-		yield break;
 	}
 	/// <summary>
 	/// Snaps every animated button to its off-screen start (stored origin plus offset) so
@@ -458,7 +457,7 @@ public class MenuMain2 : IMenu
 	{
 		using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.jalrevan.jalnonix.AcLines"))
 		{
-			androidJavaClass.CallStatic("viewExit", new object[0]);
+			androidJavaClass.CallStatic("viewExit");
 		}
 	}
 	private void ExitDialogResponse(AVMsgBoxResponse response)
